@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class SpawningObstacle : MonoBehaviour
+{   
+    public GameObject obstacle;
+    private PlayerScript playerScript;
+
+    // Start is called once before the first execution of Update after the MonoBehaviour is created
+    void Start()
+    {
+       StartCoroutine(spawnObstacle());
+       playerScript = GameObject.FindWithTag("Player").GetComponent<PlayerScript>();
+      
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    System.Collections.IEnumerator spawnObstacle(){
+        float spawningTime = 4.0f;
+        // Obstacles keep spawning every 4 seconds even after game over.
+        while(true)
+        {
+            yield return new WaitForSeconds(spawningTime);
+            Instantiate(obstacle);
+        }
+    }
+}
