@@ -66,8 +66,8 @@ public class PlayerMovement : MonoBehaviour
         }
         hasPower = true;
         powerUpIndicator.SetActive(true);
-        // Each pickup starts its own ten-second timer, and an earlier timer can end a later
-        // power-up early.
+        // Each pickup restarts the ten-second timer, so an earlier timer cannot end a later power-up.
+        StopAllCoroutines();
         StartCoroutine(DisablePowerUp());
     }
 
