@@ -17,6 +17,7 @@ public class ReturnToMenu : MonoBehaviour
 
     public void ReturnToMenuFromgame() {
         // Single mode unloads the current game scene before the menu loads.
+        Time.timeScale = 1;
         SceneManager.LoadScene("Main Menu", LoadSceneMode.Single);
     }
 }

@@ -64,6 +64,15 @@ public class GameTests
     }
 
     [Fact]
+    public void MenuUnfreezesAFinishedGame()
+    {
+        Open("Ninja Object");
+        RunUntil(() => Count("Bad(Clone)") >= 3);
+        Do("hover Bad(Clone)", "hover Bad(Clone)", "hover Bad(Clone)", "click Menu", "click Ninja Object", "run 1.1");
+        Assert.Equal(1, Count("Good(Clone)") + Count("Bad(Clone)"));
+    }
+
+    [Fact]
     public void OneMusicSourceLivesAcrossScenes()
     {
         Program.Open();
