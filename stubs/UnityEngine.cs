@@ -24,7 +24,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            var from = original as GameObject ?? (original as Component).gameObject;
+            var from = Owner(original);
             var clone = new GameObject(from.name + "(Clone)") { tag = from.tag, active = from.active };
             clone.components.Clear();
             foreach(var c in from.components){
@@ -36,11 +36,13 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var clone = Instantiate(original);
-            var transform = (clone as GameObject ?? (clone as Component).gameObject).transform;
+            var transform = Owner(clone).transform;
             transform.position = position;
             transform.rotation = rotation;
             return clone;
         }
+
+        static GameObject Owner(Object obj) => obj as GameObject ?? (obj as Component).gameObject;
 
         // Outside a frame (a host command) there is no frame end to wait for, so the object goes at once.
         public static void Destroy(GameObject obj, float t = 0)
@@ -118,6 +120,7 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         internal int state;
+        internal bool live => alive && gameObject.active;
 
         public void StartCoroutine(IEnumerator routine) => Engine.Step(this, routine);
         public void StopAllCoroutines() => Engine.routines.RemoveAll(r => ReferenceEquals(r.owner, this));
@@ -125,7 +128,7 @@ namespace UnityEngine
         // Awake, then Start, each once.
         internal void Wake()
         {
-            while(state < 2 && alive && gameObject.active){
+            while(state < 2 && live){
                 Call(state++ == 0 ? "Awake" : "Start");
             }
         }
@@ -177,10 +180,8 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             var behaviours = Behaviours();
             behaviours.ForEach(b => b.Wake());
-            foreach(var b in behaviours.Where(b => b.state == 2)){
-                if(b.alive && b.gameObject.active){
-                    b.Call("Update");
-                }
+            foreach(var b in behaviours.Where(b => b.state == 2 && b.live)){
+                b.Call("Update");
             }
             foreach(var r in routines.ToList()){
                 if(!r.owner.alive || Time.time >= r.wake){

@@ -25,6 +25,7 @@ public class GameTests
 
     static GameObject Find(string name) => GameObject.Find(name);
     static int Count(string name) => Engine.scene.Count(o => o.name == name);
+    static int Targets() => Count("Good(Clone)") + Count("Bad(Clone)");
     static string Text(string name) => Find(name).GetComponent<TextMeshProUGUI>().text;
     static Vector3 Position(string name) => Find(name).transform.position;
     static Vector3 Velocity(string name) => Find(name).GetComponent<Rigidbody>().velocity;
@@ -69,7 +70,7 @@ public class GameTests
         Open("Ninja Object");
         RunUntil(() => Count("Bad(Clone)") >= 3);
         Do("hover Bad(Clone)", "hover Bad(Clone)", "hover Bad(Clone)", "click Menu", "click Ninja Object", "run 1.1");
-        Assert.Equal(1, Count("Good(Clone)") + Count("Bad(Clone)"));
+        Assert.Equal(1, Targets());
     }
 
     [Fact]
@@ -112,7 +113,7 @@ public class GameTests
         Assert.InRange(target.transform.position.y, -2, -0.5f);
         Assert.InRange(target.GetComponent<Rigidbody>().velocity.y, 12, 15);
         Do("run 1");
-        Assert.Equal(2, Count("Good(Clone)") + Count("Bad(Clone)"));
+        Assert.Equal(2, Targets());
     }
 
     [Fact]
@@ -142,14 +143,14 @@ public class GameTests
         Assert.Equal("Life Left: 0", Text("Life"));
         Assert.NotNull(Find("Game Over"));
         Assert.NotNull(Find("Restart"));
-        var targets = Count("Good(Clone)") + Count("Bad(Clone)");
+        var targets = Targets();
         Do("run 5");
-        Assert.Equal(targets, Count("Good(Clone)") + Count("Bad(Clone)"));
+        Assert.Equal(targets, Targets());
         Do("click Restart", "run 1.1");
         Assert.Equal("Score: 0", Text("Score"));
         Assert.Equal("Life Left: 3", Text("Life"));
         Assert.Null(Find("Game Over"));
-        Assert.Equal(1, Count("Good(Clone)") + Count("Bad(Clone)"));
+        Assert.Equal(1, Targets());
     }
 
     [Fact]
