@@ -3,7 +3,7 @@ using UnityEngine;
 public class BackgroundMovement : MonoBehaviour
 {   
     public GameObject background;
-    private float speed = 0.2f;
+    private float speed = 12f;
     public GameObject Player;
     private PlayerScript playerScript;
 
@@ -14,8 +14,8 @@ public class BackgroundMovement : MonoBehaviour
     void Update()
     {
         if(!playerScript.isGameOver){
-            // Moves by a fixed amount per frame, so scroll speed depends on frame rate.
-            background.transform.position -= new Vector3( speed , 0 , 0);
+            // Moves speed units a second, whatever the frame rate.
+            background.transform.position -= new Vector3( speed * Time.deltaTime , 0 , 0);
         }
 
         // Once past -11.5 the background jumps 56.5 units right to loop.

@@ -3,7 +3,7 @@ using UnityEngine.UIElements;
 
 public class ObstacleMovement : MonoBehaviour
 {
-    private float speed = 0.2f;
+    private float speed = 12f;
     private PlayerScript playerScript;
     void Start()
     {
@@ -16,8 +16,8 @@ public class ObstacleMovement : MonoBehaviour
     void Update()
     {
         if(!playerScript.isGameOver){
-            // Per-frame step, so speed depends on frame rate.
-            transform.position -= new Vector3( speed , 0 , 0);
+            // Moves speed units a second, whatever the frame rate.
+            transform.position -= new Vector3( speed * Time.deltaTime , 0 , 0);
         }
         // Obstacles that fall below -5 are removed.
         if (transform.position.y < -5)

@@ -21,10 +21,13 @@ public class SpawningObstacle : MonoBehaviour
 
     System.Collections.IEnumerator spawnObstacle(){
         float spawningTime = 4.0f;
-        // Obstacles keep spawning every 4 seconds even after game over.
+        // Obstacles spawn every 4 seconds until game over.
         while(true)
         {
             yield return new WaitForSeconds(spawningTime);
+            if(playerScript.isGameOver){
+                yield break;
+            }
             Instantiate(obstacle);
         }
     }

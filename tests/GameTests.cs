@@ -283,13 +283,13 @@ public class GameTests
     {
         Open("Urban Rush");
         Do("run 0.5");
-        Assert.Equal(-6.4f, Position("Background").x, 2);
+        Assert.Equal(-6f, Position("Background").x, 2);
         Do("run 0.5");
-        Assert.Equal(43.7f, Position("Background").x, 2);
+        Assert.Equal(44.5f, Position("Background").x, 2);
         Do("run 3");
         Assert.Null(Find("Obstacle(Clone)"));
         Do("run 0.03");
-        Assert.Equal(new Vector3(37.8f, 0), Position("Obstacle(Clone)"));
+        Assert.Equal(new Vector3(37.8125f, 0), Position("Obstacle(Clone)"));
         Do("run 4");
         Assert.Equal(2, Count("Obstacle(Clone)"));
     }
