@@ -15,7 +15,7 @@ public class Spwaning : MonoBehaviour
     private int swap;
     private GameObject taggedEnemy;
     private RestartGame restartGame;
-    private GameObject temp;
+    private GameObject currentGem;
      
 
 
@@ -43,8 +43,7 @@ public class Spwaning : MonoBehaviour
 
 
     void spawnEnemy(){
-        Vector3 pos = RandomPos();
-        GameObject clone = Instantiate(enemy, pos, Quaternion.identity);
+        Instantiate(enemy, RandomPos(), Quaternion.identity);
     }
 
     Vector3 RandomPos(){
@@ -77,10 +76,10 @@ public class Spwaning : MonoBehaviour
         while(!restartGame.gameOver)
         {
             
-            temp = Instantiate(gem, RandomPos(), Quaternion.identity);
+            currentGem = Instantiate(gem, RandomPos(), Quaternion.identity);
             yield return new WaitForSeconds(delay);
             // The gem may already be destroyed by the player picking it up.
-            if(temp != null && !restartGame.gameOver){
+            if(currentGem != null && !restartGame.gameOver){
                 RemoveGem();
             }
             yield return new WaitForSeconds(delay);
@@ -90,10 +89,10 @@ public class Spwaning : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the latest gem is tracked through temp.
+    /// Only the latest gem is tracked through currentGem.
     /// </summary>
     public void RemoveGem(){
-        Destroy(temp); 
+        Destroy(currentGem); 
     }
    
 }
