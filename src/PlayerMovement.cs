@@ -82,6 +82,6 @@ public class PlayerMovement : MonoBehaviour
         yield return new WaitForSeconds(10);
         Debug.Log("Disabeling Completed");
         hasPower = false;
-        powerUpIndicator.gameObject.SetActive(false);
+        powerUpIndicator.SetActive(false);
     }
 }

@@ -78,7 +78,6 @@ namespace UnityEngine
         }
 
         internal override bool alive => !destroyed;
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public void SetActive(bool value) => active = value;
         public bool CompareTag(string tag) => this.tag == tag;
