@@ -27,12 +27,12 @@ public class EnemyScript : MonoBehaviour
         enemyRb.AddForce(directionToPlayer * speed);
         // Enemies that fall below -10 are removed, which lets the wave spawner see an empty arena.
         if(transform.position.y < -10){
-            DestoyObj();
+            DestroyObj();
         }
         
     }
 
-    void DestoyObj(){
+    void DestroyObj(){
         Destroy(gameObject);
 
     }

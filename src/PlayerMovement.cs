@@ -49,8 +49,8 @@ public class PlayerMovement : MonoBehaviour
 
     void Brake(){
 
-        Vector3 brakeDirecion = -rb.velocity.normalized;
-        rb.AddForce(brakeDirecion*brakes);
+        Vector3 brakeDirection = -rb.velocity.normalized;
+        rb.AddForce(brakeDirection*brakes);
     }
 
     void GameOver(){
